@@ -80,7 +80,7 @@ public class Mother : MonoBehaviour {
                 behaviorCountdown -= Time.deltaTime;
             // The countdown resets only when Behave runs, so if it expires on another screen it
             // stays negative and Behave fires on the first frame back in Wait.
-            if(behaviorCountdown < 0 && currentState == MotherState.Wait && sPet.lifeStage != Pet.LifeStage.Egg) {
+            if(behaviorCountdown < 0 && currentState == MotherState.Wait && sPet.lifeStage != Pet.LifeCycle.Egg) {
                 Behave();
                 behaviorCountdown = BEHAVIOR_INTERVAL;
             }
@@ -133,7 +133,7 @@ public class Mother : MonoBehaviour {
         if(scheduledEvents[index].eventType == GameEvent.EventType.Grow) {
             // Hatching from the egg happens unconditionally. Later stages need happiness exactly
             // 8, stomach above 4, discipline above 0 and no illness.
-            if(sPet.lifeStage == Pet.LifeStage.Egg) {
+            if(sPet.lifeStage == Pet.LifeCycle.Egg) {
                 instance.poopObj.SetActive(true);
                 emitter.Emit(22);
                 bb.PlayOneShot(Boombox.GetSample(3));
