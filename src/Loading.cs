@@ -238,7 +238,7 @@ public class Loading
 
     /// <summary>
     /// Runs one event, then removes it by index. Grow and Digest only append, so the index still
-    /// points at it.
+    /// points at it; Death empties the whole schedule instead.
     /// </summary>
     public static void DoScheduledEvent(List<GameEvent> schedule, int index)
     {
@@ -272,6 +272,7 @@ public class Loading
         {
             Mother.scheduledEvents.Clear();
             Mother.GoToDeath();
+            return;
         }
         schedule.RemoveAt(index);
     }

@@ -181,36 +181,36 @@ public class Pet
             {
                 stomachInt--;
             }
-            stomach = stomachInt;
+            setStomach(stomachInt);
             if (illness)
             {
-                happiness--;
+                setHappiness(happiness - 1);
             }
         }
         else
         {
             if(happiness > 0)
             {
-                happiness--;
+                setHappiness(happiness - 1);
                 if (lifeStage == LifeCycle.Adult || lifeStage == LifeCycle.Teen)
                 {
-                    happiness--;
+                    setHappiness(happiness - 1);
                 }
                 if (illness)
                 {
-                    happiness--;
+                    setHappiness(happiness - 1);
                 }
             }
             else
             {
-                discipline--;
+                setDiscipline(discipline - 1);
                 if (lifeStage == LifeCycle.Adult || lifeStage == LifeCycle.Teen)
                 {
-                    discipline--;
+                    setDiscipline(discipline - 1);
                 }
                 if (illness)
                 {
-                    discipline--;
+                    setDiscipline(discipline - 1);
                 }
             }            
         }
