@@ -132,7 +132,7 @@ public static class Scene0
         button.AddComponent<RectTransform>();
         SimpleBob bob = button.AddComponent<SimpleBob>();
         bob.bobLength = 0.5f;
-        bob.bobPadding = 1;
+        bob.bobPadding = 0.25f;
         bob.animateOnStart = animateOnStart;
         return button;
     }
