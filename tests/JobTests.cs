@@ -19,6 +19,7 @@ public class JobTests : Game
         Wait(1);
         Assert.Equal(Pet.LifeCycle.Baby, pet.lifeStage);
         Assert.Contains(pet.appearance, new[] { 2, 3 });
+        Assert.Equal(22, Mother.instance.emitter.lastEmitted);
         Assert.False(Shown("Gameplay"));
         Wait(3);
         Assert.True(Shown("Gameplay") && Shown("Pet " + pet.appearance + "(Clone)"));
