@@ -99,8 +99,7 @@ public static class Scene0
         mother.creditsObj = With<CreditsObj>(With<Animator>(New("CreditsRoll", null, false)));
         mother.musicOverlay = Picture(New("MusicOff"), "Music off");
         mother.musicOverlay.enabled = false;
-        With<DebugPanel>(New("Debug"));
-        With<Text>(New("Info", GameObject.Find("Debug")));
+        With<Text>(New("Info", With<DebugPanel>(New("Debug"))));
 
         mother.bb.clip = boombox.playlist[0];
         mother.bb.Play();
