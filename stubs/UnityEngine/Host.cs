@@ -66,8 +66,9 @@ namespace UnityEngine
         static void Frame()
         {
             time += FrameLength;
-            StartAll();
-            foreach (MonoBehaviour behaviour in Behaviours())
+            List<MonoBehaviour> behaviours = Behaviours();
+            StartAll(behaviours);
+            foreach (MonoBehaviour behaviour in behaviours)
                 if (behaviour.started && Live(behaviour))
                     Call(behaviour, "Update");
             foreach (Routine routine in routines.ToList())
@@ -76,9 +77,9 @@ namespace UnityEngine
             routines.RemoveAll(r => r.stopped);
         }
 
-        static void StartAll()
+        static void StartAll(List<MonoBehaviour> behaviours)
         {
-            foreach (MonoBehaviour behaviour in Behaviours())
+            foreach (MonoBehaviour behaviour in behaviours)
             {
                 if (!behaviour.started && Live(behaviour))
                 {
@@ -208,7 +209,7 @@ namespace UnityEngine
                 loading = false;
             }
             Roots.Where(o => o.activeSelf).ToList().ForEach(Activate);
-            StartAll();
+            StartAll(Behaviours());
         }
     }
 }
