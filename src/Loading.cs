@@ -52,17 +52,8 @@ public class Loading
         {
             Debug.LogError("No events");
         }
-        // The Digest event is looked for in the first three sorted slots.
-        GameEvent ge = Mother.scheduledEvents[0];
-        
-        if (ge.eventType!=GameEvent.EventType.Digest)
-        {
-            ge = Mother.scheduledEvents[1];
-            if (ge.eventType != GameEvent.EventType.Digest)
-            {
-                ge = Mother.scheduledEvents[2];
-            }
-        }
+        // The earliest Digest event in the sorted list, or null when the schedule holds none.
+        GameEvent ge = Mother.scheduledEvents.Find(o => o.eventType == GameEvent.EventType.Digest);
 
         if(ge != null)
         {
@@ -73,8 +64,8 @@ public class Loading
 
         // Each pass replays one hour of digestion on the same event, moving its time forward an
         // hour. The loop ends once that time passes the clock, and the event stays queued at its
-        // new time.
-        while (Mother.gameClock.TotalSeconds() >= ge.scheduledTime.TotalSeconds())
+        // new time. Without a Digest event nothing is replayed.
+        while (ge != null && Mother.gameClock.TotalSeconds() >= ge.scheduledTime.TotalSeconds())
         {
             Debug.Log("Digesting at " + ge.scheduledTime.TotalSeconds());                
             // Goes through the clamping setters. Here only the stomach drain is doubled for Teen
@@ -137,13 +128,9 @@ public class Loading
         //Check if grow event ready.
         if(Mother.sPet.lifeStage != Pet.LifeCycle.Adult)
         {
-            // The Grow event is looked for in the first two sorted slots.
-            GameEvent growGe = Mother.scheduledEvents[0];
-            if (growGe.eventType != GameEvent.EventType.Grow)
-            {
-                growGe = Mother.scheduledEvents[1];
-            }
-            if (Mother.gameClock.TotalSeconds() >= growGe.scheduledTime.TotalSeconds())
+            // The earliest Grow event in the sorted list, or null when the schedule holds none.
+            GameEvent growGe = Mother.scheduledEvents.Find(o => o.eventType == GameEvent.EventType.Grow);
+            if (growGe != null && Mother.gameClock.TotalSeconds() >= growGe.scheduledTime.TotalSeconds())
             {                
                 // Growth needs full happiness, stomach above 4, some discipline and no illness. If
                 // these are not met, the Grow event stays queued.

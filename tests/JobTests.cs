@@ -227,6 +227,12 @@ public class JobTests : Game
         Assert.Equal("Day 1", TextOf("Day"));
         Assert.Equal("Welcome back", Mother.instance.LoadingButtonText.text);
         Assert.True(Shown("Gameplay") && Shown("Pet") && !Shown("StartMenu"));
+        // A save that holds no events loads too, with nothing to replay.
+        Mother.scheduledEvents.Clear();
+        PPSerialization.Save(Saving.GetNewSaveData());
+        Scene0.Load();
+        Click("LoadPet");
+        Assert.True(Shown("Gameplay") && !Shown("StartMenu"));
     }
 
     [Fact]
