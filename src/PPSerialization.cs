@@ -105,16 +105,16 @@ public class PPSerialization {
         //We check if the saved file is there or not. 
         if (File.Exists(Path.Combine(Application.persistentDataPath, FILE_NAME)))
         {
+            SaveData saveData;
             //We then create a file stream, 
             //passing the path to our saved location of the file 
-            FileStream file = File.Open(saveFileLocation, FileMode.Open);
-
-            //After reading the file we use the binaryformatter 
-            //to get back the old data from our saved file.
-            SaveData saveData = (SaveData)binaryFormatter.Deserialize(file);
-
-            //Closing the file after we read it.
-            file.Close();
+            //(the using block closes it after we read it, even when reading throws)
+            using (FileStream file = File.Open(saveFileLocation, FileMode.Open))
+            {
+                //After reading the file we use the binaryformatter 
+                //to get back the old data from our saved file.
+                saveData = (SaveData)binaryFormatter.Deserialize(file);
+            }
 
             //Then we pass the values of the data we retrieved
             //to our data structures we initially defined.
@@ -137,16 +137,16 @@ public class PPSerialization {
         //We check if the saved file is there or not. 
         if (File.Exists(Path.Combine(Application.persistentDataPath, FILE_NAME)))
         {
+            SaveData saveData;
             //We then create a file stream, 
             //passing the path to our saved location of the file 
-            FileStream file = File.Open(saveFileLocation, FileMode.Open);
-
-            //After reading the file we use the binaryformatter 
-            //to get back the old data from our saved file.
-            SaveData saveData = (SaveData)binaryFormatter.Deserialize(file);
-
-            //Closing the file after we read it.
-            file.Close();
+            //(the using block closes it after we read it, even when reading throws)
+            using (FileStream file = File.Open(saveFileLocation, FileMode.Open))
+            {
+                //After reading the file we use the binaryformatter 
+                //to get back the old data from our saved file.
+                saveData = (SaveData)binaryFormatter.Deserialize(file);
+            }
 
             //Then we pass the values of the data we retrieved
             //to our data structures we initially defined.
