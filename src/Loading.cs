@@ -39,7 +39,7 @@ public class Loading
             catchupTimer.FixTime();
         Mother.gameClock = catchupTimer;
         
-        // Sorting puts the earliest events first, which the index lookups below rely on.
+        // Sorting puts the earliest events first, so the lookups below find the earliest of each type.
         SortSchedule();
 
         Debug.Log("Need to handle digestion");
