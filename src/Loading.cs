@@ -235,12 +235,12 @@ public class Loading
             if (Mother.sPet.lifeStage == Pet.LifeCycle.Egg)
             {
                 Mother.instance.emitter.Emit(66);
-                Mother.instance.bb.PlayOneShot(Boombox.GetSample(3));
+                Mother.instance.bb.PlayOneShot(Boombox.GetSample((int)Boombox.SampleRef.Win));
                 Mother.sPet.Grow();
             }
             else if (Mother.sPet.getHappiness() == Pet.MAX_HAPPINESS && Mother.sPet.getStomach() > (Pet.MAX_STOMACH / 2) && Mother.sPet.getDiscipline() > 0)
             {
-                Mother.instance.bb.PlayOneShot(Boombox.GetSample(5));
+                Mother.instance.bb.PlayOneShot(Boombox.GetSample((int)Boombox.SampleRef.Grow));
                 Mother.instance.emitter.Emit(22);
                 Mother.sPet.Grow();
             }

@@ -106,9 +106,9 @@ public class Mother : MonoBehaviour {
         // An active alert takes priority: it plays the sound and no tantrum is shown, even if one
         // was rolled.
         if(alert)
-            bb.PlayOneShot(Boombox.GetSample(1));
+            bb.PlayOneShot(Boombox.GetSample((int)Boombox.SampleRef.Hunger));
         else if(tantrum) {
-            bb.PlayOneShot(Boombox.GetSample(1));
+            bb.PlayOneShot(Boombox.GetSample((int)Boombox.SampleRef.Hunger));
             instance.petObj.GetComponent<PetVis>().SetAnim("Sad");
             canDiscipline = true;
         }
@@ -136,13 +136,13 @@ public class Mother : MonoBehaviour {
             if(sPet.lifeStage == Pet.LifeCycle.Egg) {
                 instance.poopObj.SetActive(true);
                 emitter.Emit(22);
-                bb.PlayOneShot(Boombox.GetSample(3));
+                bb.PlayOneShot(Boombox.GetSample((int)Boombox.SampleRef.Win));
                 sPet.Grow();
             }
             else {//There is generally a 5 min delay when a stage end comes up, but we still need to check pet state
                 if(sPet.getHappiness() == 8 && sPet.getStomach() > 4 &&
                 sPet.getDiscipline() > 0 && sPet.illness == false) {
-                    bb.PlayOneShot(Boombox.GetSample(5));
+                    bb.PlayOneShot(Boombox.GetSample((int)Boombox.SampleRef.Grow));
                     emitter.Emit(22);
                     sPet.Grow();
                 }//If it failed then set another check after 5 minutes
@@ -280,13 +280,13 @@ public class Mother : MonoBehaviour {
                 happiness++;
                 sPet.setHappiness(happiness);
             }
-            instance.bb.PlayOneShot(Boombox.GetSample(8), 0.35f);
+            instance.bb.PlayOneShot(Boombox.GetSample((int)Boombox.SampleRef.Brush), 0.35f);
             instance.petObj.GetComponent<PetVis>().SetAnim("Happy");
         }    
     }
 
     public static void GiveFood(int val) {
-        instance.bb.PlayOneShot(Boombox.GetSample(10), 0.6f);
+        instance.bb.PlayOneShot(Boombox.GetSample((int)Boombox.SampleRef.Eat), 0.6f);
         int stomach = sPet.getStomach();
         stomach += val;
         sPet.setStomach(stomach);
@@ -311,7 +311,7 @@ public class Mother : MonoBehaviour {
     public static void FlushToilet() {
         //can't flush toilet during a card game
         if(currentState != MotherState.CardGame) {
-            instance.bb.PlayOneShot(Boombox.GetSample(6), 0.6f);
+            instance.bb.PlayOneShot(Boombox.GetSample((int)Boombox.SampleRef.Flush), 0.6f);
             //If the poop stage is 0 you've already cleaned up (no additional penalty), otherwise when cleaning up increase happiness by number of stages
             if(poopStage > 0) {
                 int happiness = sPet.getHappiness();
@@ -344,7 +344,7 @@ public class Mother : MonoBehaviour {
             currentDisplinNeed++;
             sPet.setDiscipline(currentDisplinNeed);
             instance.petObj.GetComponent<PetVis>().SetAnim("Sad");
-            instance.bb.PlayOneShot(Boombox.GetSample(4), 0.8f);
+            instance.bb.PlayOneShot(Boombox.GetSample((int)Boombox.SampleRef.Discipline), 0.8f);
         }
     }
 
@@ -369,7 +369,7 @@ public class Mother : MonoBehaviour {
                 instance.cardGameObj.SetActive(false);
                 if(instance.DayObj.activeInHierarchy) 
                     instance.DayObj.SetActive(false);
-                instance.bb.PlayOneShot(Boombox.GetSample(9), 0.6f);
+                instance.bb.PlayOneShot(Boombox.GetSample((int)Boombox.SampleRef.Clipboard), 0.6f);
                 currentState = MotherState.Status;
             }
             else {

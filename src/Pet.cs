@@ -172,7 +172,7 @@ public class Pet
     /// </summary>
     public void Digest()
     {
-        Mother.instance.bb.PlayOneShot(Boombox.GetSample(7), 0.6f);
+        Mother.instance.bb.PlayOneShot(Boombox.GetSample((int)Boombox.SampleRef.Digest), 0.6f);
         int stomachInt = getStomach();
         if(stomachInt > 0)
         {
