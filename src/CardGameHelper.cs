@@ -161,7 +161,7 @@ public class CardGameHelper : MonoBehaviour
         Mother.instance.petObj.GetComponent<PetVis>().SetAnim("Happy");
         var hap = Mother.sPet.getHappiness();
         //increment happiness
-        if (hap < 8)
+        if (hap < Pet.MAX_HAPPINESS)
         {
             hap++;
             Mother.sPet.setHappiness(hap);

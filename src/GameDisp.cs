@@ -59,7 +59,7 @@ public class GameDisp : MonoBehaviour
     {
         // Food is given when the stomach is below 8 or the pet is ill; a full healthy pet returns
         // to wait.
-        if (Mother.sPet.getStomach() < 8 || Mother.sPet.illness)
+        if (Mother.sPet.getStomach() < Pet.MAX_STOMACH || Mother.sPet.illness)
             Mother.GiveFood(val);
         else
             Mother.GoToWait();

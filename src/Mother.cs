@@ -93,7 +93,7 @@ public class Mother : MonoBehaviour {
     void Behave() {
         bool tantrum = false;
         //While the pet is a kid, they can mis-behave at random
-        if(sPet.getDiscipline() < 8) {
+        if(sPet.getDiscipline() < Pet.MAX_DISCIPLINE) {
             // Random.Range with ints excludes the upper bound, so this yields 0 to discipline. At
             // discipline 5 three of six values are below 3, a 50% tantrum chance, and at 0 to 2 it
             // is always a tantrum.
@@ -140,7 +140,7 @@ public class Mother : MonoBehaviour {
                 sPet.Grow();
             }
             else {//There is generally a 5 min delay when a stage end comes up, but we still need to check pet state
-                if(sPet.getHappiness() == 8 && sPet.getStomach() > 4 &&
+                if(sPet.getHappiness() == Pet.MAX_HAPPINESS && sPet.getStomach() > 4 &&
                 sPet.getDiscipline() > 0 && sPet.illness == false) {
                     bb.PlayOneShot(Boombox.GetSample((int)Boombox.SampleRef.Grow));
                     emitter.Emit(22);
@@ -276,7 +276,7 @@ public class Mother : MonoBehaviour {
 
             int happiness = sPet.getHappiness();
             // Happiness is capped at 8 here.
-            if(happiness < 8) {
+            if(happiness < Pet.MAX_HAPPINESS) {
                 happiness++;
                 sPet.setHappiness(happiness);
             }
@@ -299,7 +299,7 @@ public class Mother : MonoBehaviour {
             sPet.setHappiness(happiness);
         }
         // Illness is cured once the stomach reaches 8 or more.
-        if(sPet.illness && stomach >= 8) {
+        if(sPet.illness && stomach >= Pet.MAX_STOMACH) {
             sPet.illness = false;
             Debug.Log("Cured illness");
         }
