@@ -135,7 +135,7 @@ public class CardGameHelper : MonoBehaviour
 
    IEnumerator ClearCardGame(float delay)
     {
-        yield return new WaitForSeconds(3f);
+        yield return new WaitForSeconds(delay);
 
         Image leftImg = transform.Find("LeftCard").GetComponent<Image>();
         leftImg.sprite = cardImages[(int)CardIndex.Back];
