@@ -26,7 +26,6 @@ public class Boombox : MonoBehaviour
     /// </summary>
     public static AudioClip GetSample(int sampleNo)
     {
-        AudioClip sample = GameObject.Find("Mother").GetComponentInChildren<Boombox>().sampleBank[sampleNo];
-        return sample;
+        return GameObject.Find("Mother").GetComponentInChildren<Boombox>().sampleBank[sampleNo];
     }
 }

@@ -80,8 +80,7 @@ public class Loading
                 }
                 if (Mother.sPet.illness)
                 {
-                    int tempHappy = Mother.sPet.getHappiness() - 1;
-                    Mother.sPet.setHappiness(tempHappy);
+                    Mother.sPet.setHappiness(Mother.sPet.getHappiness() - 1);
                 }
                 Mother.sPet.setStomach(stomachInt);
             }            

@@ -457,8 +457,7 @@ public class Mother : MonoBehaviour {
             // Nothing is saved on the start menu or while still an egg. The system time is
             // recorded just before saving.
             if(currentState != MotherState.Start && currentState != MotherState.Egg) {
-                DateTime currentTime = DateTime.Now;
-                lastSystemTime = currentTime;
+                lastSystemTime = DateTime.Now;
                 Saving.SaveGame();
             }
         }
@@ -468,8 +467,7 @@ public class Mother : MonoBehaviour {
         if(pause) {
             Debug.Log("Application pause");
             if(currentState != MotherState.Start && currentState != MotherState.Egg) {
-                DateTime currentTime = DateTime.Now;
-                lastSystemTime = currentTime;
+                lastSystemTime = DateTime.Now;
                 Saving.SaveGame();
             }
         }
@@ -482,8 +480,7 @@ public class Mother : MonoBehaviour {
     private void OnApplicationQuit() {
         Debug.Log("Application quit");
         if(currentState != MotherState.Start && currentState != MotherState.Egg) {
-            DateTime currentTime = DateTime.Now;
-            lastSystemTime = currentTime;
+            lastSystemTime = DateTime.Now;
             Saving.SaveGame();
         } 
     }

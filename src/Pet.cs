@@ -239,8 +239,7 @@ public class Pet
     /// </summary>
     public void Poop()
     {
-        int happ = happiness - 1;
-        setHappiness(happ);
+        setHappiness(happiness - 1);
         if (Mother.poopStage < Mother.MAX_POOP_STAGE)
         {
             Mother.poopStage++;

@@ -5,10 +5,8 @@ public class Saving
     /// the moment of saving.
     /// </summary>
     public static void SaveGame(){
-        System.DateTime now = System.DateTime.Now;
-        Mother.lastSystemTime = now;
-        SaveData sData = GetNewSaveData();
-        PPSerialization.Save(sData);
+        Mother.lastSystemTime = System.DateTime.Now;
+        PPSerialization.Save(GetNewSaveData());
     }
 
     /// <summary>

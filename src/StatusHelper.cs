@@ -10,10 +10,9 @@ public class StatusHelper : MonoBehaviour {
     void Update () {
         // One value per line, in the order stomach, happiness, discipline, matching the order of
         // the bars below.
-        string statusParserString = Mother.sPet.getStomach() + "\n" +
+        values.text = Mother.sPet.getStomach() + "\n" +
             Mother.sPet.getHappiness() + "\n" +
             Mother.sPet.getDiscipline();
-        values.text = statusParserString;
         
         // The bars are found by child index, so the children of fillBarDir must stay in this
         // order.
