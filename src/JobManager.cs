@@ -1,22 +1,16 @@
 using UnityEngine;
 
-public class JobManager
-: MonoBehaviour {
-
-    public JobManager() : base() { }
+public class JobManager : MonoBehaviour {
 
     private static JobManager _instance = null;
 
     public static JobManager instance
     {
-
         get
         {
-
             // Lazily finds a JobManager in the scene, or creates a GameObject holding one.
             if (!_instance)
             {
-
                 _instance = FindObjectOfType(typeof(JobManager)) as JobManager;
 
                 if (!_instance)
@@ -25,15 +19,11 @@ public class JobManager
 
                     _instance = JMObj.AddComponent<JobManager>();
                 }
-
             }
-
 
             return _instance;
         }
     }
-
-
 
     void OnApplicationQuit()
     {
@@ -41,11 +31,4 @@ public class JobManager
         // one.
         _instance = null;
     }
-
-
-
-
-
-
-
 }

@@ -199,8 +199,6 @@ public class Mother : MonoBehaviour {
         canDiscipline = false;
         currentTrack = 0;
 
-        if(gameClock != null)
-            gameClock = null;
         gameClock = new Timer(0, 0, 0, 0);
 
         // The existing list is emptied rather than replaced.
@@ -209,8 +207,6 @@ public class Mother : MonoBehaviour {
         else
             scheduledEvents = new List<GameEvent>();
 
-        if(sPet != null)
-            sPet = null;
         sPet = new Pet();
     }
 
