@@ -164,9 +164,9 @@ public class Loading
     {
         List<GameEvent> sorted = Mother.scheduledEvents.OrderBy(o => o.scheduledTime.TotalSeconds()).ToList();
         Mother.scheduledEvents.Clear();
-        foreach (GameEvent index in sorted)
+        foreach (GameEvent eve in sorted)
         {
-            Mother.scheduledEvents.Add(index);
+            Mother.scheduledEvents.Add(eve);
         }
     }
 

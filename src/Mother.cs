@@ -265,9 +265,9 @@ public class Mother : MonoBehaviour {
             // of raising it.
             if(canDiscipline) {
                 canDiscipline = false;
-                int currentDisplinNeed = sPet.getDiscipline();
-                currentDisplinNeed--;
-                sPet.setDiscipline(currentDisplinNeed);
+                int discipline = sPet.getDiscipline();
+                discipline--;
+                sPet.setDiscipline(discipline);
             }
 
             int happiness = sPet.getHappiness();
@@ -336,9 +336,9 @@ public class Mother : MonoBehaviour {
                 happiness--;
             sPet.setHappiness(happiness);
             
-            int currentDisplinNeed = sPet.getDiscipline();
-            currentDisplinNeed++;
-            sPet.setDiscipline(currentDisplinNeed);
+            int discipline = sPet.getDiscipline();
+            discipline++;
+            sPet.setDiscipline(discipline);
             instance.petObj.GetComponent<PetVis>().SetAnim("Sad");
             instance.bb.PlayOneShot(Boombox.GetSample((int)Boombox.SampleRef.Discipline), 0.8f);
         }

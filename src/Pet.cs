@@ -129,12 +129,12 @@ public class Pet
 
         // Growing costs one discipline point, or three when entering Teen. For example, 5 becomes
         // 2, and setDiscipline stops it at 0.
-        int discUp = discipline - 1;
+        int newDiscipline = discipline - 1;
         if (lifeStage == LifeCycle.Teen)
         {
-            discUp -= 2;
+            newDiscipline -= 2;
         }
-        setDiscipline(discUp);
+        setDiscipline(newDiscipline);
 
         int length = 0;
         if (lifeStage == LifeCycle.Baby)
