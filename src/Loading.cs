@@ -14,9 +14,7 @@ public class Loading
     {
         PPSerialization.Load();
         Mother.instance.petObj.GetComponent<PetVis>().LoadVisualization();
-        var pr = Mother.instance.paletteRef;
-        GameObject cam = GameObject.Find("Camera");
-        cam.GetComponent<PaletteSwapLookup>().LookupTexture = pr.palettes[Mother.currentPalette];
+        GameObject.Find("Camera").GetComponent<PaletteSwapLookup>().LookupTexture = Mother.instance.paletteRef.palettes[Mother.currentPalette];
 
         CatchUp();       
     }
@@ -213,8 +211,7 @@ public class Loading
             }
         }
 
-        int count = MissedEventCount();
-        if (count > 0)
+        if (MissedEventCount() > 0)
         {
             HandleNextMissedEvent();
 

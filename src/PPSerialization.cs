@@ -103,7 +103,7 @@ public class PPSerialization {
         string saveFileLocation = Path.Combine(Application.persistentDataPath, FILE_NAME);
         
         //We check if the saved file is there or not. 
-        if (File.Exists(Path.Combine(Application.persistentDataPath, FILE_NAME)))
+        if (File.Exists(saveFileLocation))
         {
             SaveData saveData;
             //We then create a file stream, 
@@ -135,7 +135,7 @@ public class PPSerialization {
         int currentPalette = 0;
         
         //We check if the saved file is there or not. 
-        if (File.Exists(Path.Combine(Application.persistentDataPath, FILE_NAME)))
+        if (File.Exists(saveFileLocation))
         {
             SaveData saveData;
             //We then create a file stream, 
