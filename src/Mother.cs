@@ -450,10 +450,9 @@ public class Mother : MonoBehaviour {
         //losing focus saves state
         if(!hasFocus) {
             Debug.Log("Application losing focus....");
-            // Nothing is saved on the start menu or while still an egg. The system time is
-            // recorded just before saving.
+            // Nothing is saved on the start menu or while still an egg. SaveGame stamps the
+            // system time before it saves.
             if(currentState != MotherState.Start && currentState != MotherState.Egg) {
-                lastSystemTime = DateTime.Now;
                 Saving.SaveGame();
             }
         }
@@ -463,7 +462,6 @@ public class Mother : MonoBehaviour {
         if(pause) {
             Debug.Log("Application pause");
             if(currentState != MotherState.Start && currentState != MotherState.Egg) {
-                lastSystemTime = DateTime.Now;
                 Saving.SaveGame();
             }
         }
@@ -476,7 +474,6 @@ public class Mother : MonoBehaviour {
     private void OnApplicationQuit() {
         Debug.Log("Application quit");
         if(currentState != MotherState.Start && currentState != MotherState.Egg) {
-            lastSystemTime = DateTime.Now;
             Saving.SaveGame();
         } 
     }
